@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MainLevelUp : MonoBehaviour
+{
+    // True once the round is over.
+    public static bool gameOverBool;
+}

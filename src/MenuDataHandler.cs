@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MenuDataHandler : MonoBehaviour
+{
+    // The car picked in the menu.
+    public static int carsel;
+}
