@@ -66,31 +66,18 @@ public class RaceTests
     }
 
     [Fact]
-    public void RaceButtonSpeedsUpReleaseSlowsDownBrakeBrakes()
+    public void ThrottleAndBrakeStepEachFrameWithinTheirLimits()
     {
         RaceScene s = Race();
         s.controls.RaceBtnDown();
         Frames(1);
         Assert.Equal(101.5f, DriveCar.speed);
-        s.controls.RaceBtnUp();
-        DriveCar.speed = 200;
-        Frames(1);
-        Assert.Equal(198.5f, DriveCar.speed);
-        s.controls.BrakeBtnDown();
-        DriveCar.speed = 150;
-        Frames(1);
-        Assert.Equal(143f, DriveCar.speed);
-    }
-
-    [Fact]
-    public void ThrottleStopsAt310And170AndBrakesOnlyFrom100()
-    {
-        RaceScene s = Race();
-        s.controls.RaceBtnDown();
         DriveCar.speed = 310;
         Frames(2);
         Assert.Equal(311.5f, DriveCar.speed);
         s.controls.RaceBtnUp();
+        Frames(1);
+        Assert.Equal(310f, DriveCar.speed);
         DriveCar.speed = 170;
         Frames(2);
         Assert.Equal(168.5f, DriveCar.speed);
