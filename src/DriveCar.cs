@@ -98,9 +98,9 @@ public class DriveCar : MonoBehaviour
 
                 if (canDrive == true)
                 {
-                    // Each coroutine changes speed at once and then only waits, so speed moves by
-                    // 1.5 every frame the button is held rather than once per wait; at 60 frames
-                    // per second that is 90 per second.
+                    // Each coroutine changes speed at once by the frame's share and then only
+                    // waits, so speed moves by 90 per second the button is held, 1.5 a frame at 60
+                    // frames per second, rather than once per wait.
                     if (CarController.isRaceBtnDown == true && speed <= highestSpeed)
                     {
                         StartCoroutine(TimeSpeedUp());
@@ -110,8 +110,8 @@ public class DriveCar : MonoBehaviour
                         StartCoroutine(TimeSpeedDown());
                     }
 
-                    // Braking takes 7 per frame while speed is at least 100, so it can end just
-                    // below 100, e.g. 103 becomes 96.
+                    // Braking takes 420 per second (7 a frame at 60 frames per second) while speed
+                    // is at least 100, so it can end just below 100, e.g. 103 becomes 96.
                     if (CarController.isBrakeBtnDown == true && speed >= 100)
                     {
                         StartCoroutine(TimeSpeedDownOnBrake());
@@ -124,13 +124,13 @@ public class DriveCar : MonoBehaviour
                         temp = Input.acceleration.x;
                     if (MenuDataHandler.carsel == 1 || MenuDataHandler.carsel == 3)
                     {
-                        // Tilt is applied as a per-frame sideways offset, not scaled by deltaTime,
-                        // so steering rate depends on frame rate.
-                        transform.Translate(temp * 6, 0, speed * Time.deltaTime);
+                        // Tilt moves the car sideways by 360 per second at full tilt, 6 a frame at
+                        // 60 frames per second.
+                        transform.Translate(temp * 360 * Time.deltaTime, 0, speed * Time.deltaTime);
                     }
                     else
                     {
-                        transform.Translate(temp * 6, -speed * Time.deltaTime, 0);
+                        transform.Translate(temp * 360 * Time.deltaTime, -speed * Time.deltaTime, 0);
                     }
                 }
             }
@@ -141,19 +141,19 @@ public class DriveCar : MonoBehaviour
 
     IEnumerator TimeSpeedUp()
     {
-           speed = speed + 1.5f;
+           speed = speed + 90 * Time.deltaTime;
            yield return new WaitForSeconds(5f);
     }
 
     IEnumerator TimeSpeedDown()
     {
-        speed = speed - 1.5f;
+        speed = speed - 90 * Time.deltaTime;
         yield return new WaitForSeconds(9f);
     }
 
     IEnumerator TimeSpeedDownOnBrake()
     {
-        speed = speed - 7;
+        speed = speed - 420 * Time.deltaTime;
         yield return new WaitForSeconds(1.5f);
     }
 

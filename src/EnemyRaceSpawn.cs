@@ -532,6 +532,11 @@ public class EnemyRaceSpawn : MonoBehaviour
         {
             lastX = UnityEngine.Random.Range(2, 4);
         }
+        // Race 4's competitors hold the two middle lanes, so boxes take the outer ones.
+        else if (PlayerPrefs.GetInt("race") == 4)
+        {
+            lastX = UnityEngine.Random.Range(0, 2) * 3;
+        }
 
         return lastX;
     }
@@ -553,6 +558,10 @@ public class EnemyRaceSpawn : MonoBehaviour
         else if (PlayerPrefs.GetInt("race") == 3)
         {
             lastX = UnityEngine.Random.Range(0, 2);
+        }
+        else if (PlayerPrefs.GetInt("race") == 4)
+        {
+            lastX = UnityEngine.Random.Range(1, 3);
         }
 
         return lastX;

@@ -85,6 +85,12 @@ public class RaceTests
         DriveCar.speed = 100;
         Frames(2);
         Assert.Equal(93f, DriveCar.speed);
+        // The same second at 30 frames a second gives the same speed.
+        s.controls.BrakeBtnUp();
+        s.controls.RaceBtnDown();
+        for (int i = 0; i < 30; i++)
+            Engine.Frame(1f / 30);
+        Assert.Equal(183f, DriveCar.speed, 3);
     }
 
     [Theory]
@@ -97,7 +103,7 @@ public class RaceTests
         Input.acceleration = new Vector3(0.5f, 0, 0);
         Frames(1);
         Vector3 at = s.player.transform.position;
-        Assert.Equal(3f, at.x);
+        Assert.Equal(3f, at.x, 3);
         Assert.Equal(100f / 60, alongZ ? at.z : -at.y, 3);
         Assert.Equal(0f, alongZ ? at.y : at.z);
     }
@@ -221,6 +227,8 @@ public class RaceTests
     [InlineData(2, 11, 2f, -50f, -18f)]
     [InlineData(3, 12, 10f, -50f, -18f)]
     [InlineData(0, 15, 10f, -50f)]
+    [InlineData(4, 2, 2f, -50f, 50f)]
+    [InlineData(4, 12, 10f, -18f, 14f)]
     public void BoxHeightFollowsItsIndexAndItsLaneTheRace(int race, int box, float height, params float[] lanes)
     {
         EnemyRaceSpawn.lowestboxNumber = box;
