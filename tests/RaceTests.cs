@@ -85,7 +85,7 @@ public class RaceTests
         DriveCar.speed = 100;
         Frames(2);
         Assert.Equal(93f, DriveCar.speed);
-        // The same second at 30 frames a second gives the same speed.
+        // Held for a second at 30 frames a second, speed gains the same 90.
         s.controls.BrakeBtnUp();
         s.controls.RaceBtnDown();
         for (int i = 0; i < 30; i++)
