@@ -28,7 +28,7 @@ public class DriveCar : MonoBehaviour
     public static int countForLevel = 0;
     public static int countRace1 = 0, countRace2 = 0, countRace3 = 0, countRace4 = 0, countRace5 = 0;
     float highestSpeed;
-    float temp;
+    float tilt;
 
     public static int ringCollect = 0;
     public GameObject lapAnim;
@@ -119,18 +119,18 @@ public class DriveCar : MonoBehaviour
 
 
                     if (Input.acceleration.x >= 0)
-                        temp = Input.acceleration.x;
+                        tilt = Input.acceleration.x;
                     else
-                        temp = Input.acceleration.x;
+                        tilt = Input.acceleration.x;
                     if (MenuDataHandler.carsel == 1 || MenuDataHandler.carsel == 3)
                     {
                         // Tilt moves the car sideways by 360 per second at full tilt, 6 a frame at
                         // 60 frames per second.
-                        transform.Translate(temp * 360 * Time.deltaTime, 0, speed * Time.deltaTime);
+                        transform.Translate(tilt * 360 * Time.deltaTime, 0, speed * Time.deltaTime);
                     }
                     else
                     {
-                        transform.Translate(temp * 360 * Time.deltaTime, -speed * Time.deltaTime, 0);
+                        transform.Translate(tilt * 360 * Time.deltaTime, -speed * Time.deltaTime, 0);
                     }
                 }
             }
@@ -273,13 +273,12 @@ public class DriveCar : MonoBehaviour
         camMove = false;
         canDrive = false;
         // All lap and race counters are cleared together so the next run starts from zero.
-        int temp = 0;
-        countForLevel = temp;
-        countRace5 = temp;
-        countRace4 = temp;
-        countRace3 = temp;
-        countRace2 = temp;
-        countRace1 = temp;
+        countForLevel = 0;
+        countRace5 = 0;
+        countRace4 = 0;
+        countRace3 = 0;
+        countRace2 = 0;
+        countRace1 = 0;
         DataImplementer.instance.isOver = true;
 
     }
