@@ -6,7 +6,7 @@ public class HealthBarScript : MonoBehaviour {
     Image healthBar;
     float maxHealth;
     public static float health;
-    float temp;
+    float fill;
 
     // Use this for initialization
     void Start () {
@@ -19,13 +19,13 @@ public class HealthBarScript : MonoBehaviour {
 	void Update () {
         if (DriveCar.canDrive && !MainLevelUp.gameOverBool && CountDownScript.start2ndScene)
         {
-            temp = health / maxHealth;
-            if (temp <= 0)//dead Event
+            fill = health / maxHealth;
+            if (fill <= 0)//dead Event
             {
                 DriveCar.camMove = true;
             }
 
-            healthBar.fillAmount = temp;
+            healthBar.fillAmount = fill;
         }
 	}
 }
