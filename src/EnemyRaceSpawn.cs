@@ -14,7 +14,7 @@ public class EnemyRaceSpawn : MonoBehaviour
     private float startingPoint;
 
     private float nextSpawnZ = 50;
-    private float add = 300;
+    private float spawnInterval = 300;
 
     public static float addNewEnemyAfter;
 
@@ -71,9 +71,9 @@ public class EnemyRaceSpawn : MonoBehaviour
         startingPoint = 0;
         startingPoint += nextSpawnZ + 2400;
 
-        int ran = UnityEngine.Random.Range(RandomLowNumber, RandomHighNumber);
+        int firstRoll = UnityEngine.Random.Range(RandomLowNumber, RandomHighNumber);
 
-        if (ran == 1)
+        if (firstRoll == 1)
         {
             GameObject go;
             int j = UnityEngine.Random.Range(lowestboxNumber, highestBoxNumber);
@@ -99,7 +99,7 @@ public class EnemyRaceSpawn : MonoBehaviour
             startingPoint += addNewEnemyAfter;
 
         }
-        else if (ran == 3)
+        else if (firstRoll == 3)
         {
             GameObject go;
             int j = UnityEngine.Random.Range(lowestboxNumber, highestBoxNumber);
@@ -123,7 +123,7 @@ public class EnemyRaceSpawn : MonoBehaviour
             }
             startingPoint += addNewEnemyAfter;
         }
-        else if (ran == 5)
+        else if (firstRoll == 5)
         {
             GameObject go;
             int j = UnityEngine.Random.Range(lowestboxNumber, highestBoxNumber);
@@ -147,7 +147,7 @@ public class EnemyRaceSpawn : MonoBehaviour
             }
             startingPoint += addNewEnemyAfter;
         }
-        else if (ran == 2)
+        else if (firstRoll == 2)
         {
             for (int i = 1; i <= 2; i++)
             {
@@ -174,7 +174,7 @@ public class EnemyRaceSpawn : MonoBehaviour
                 startingPoint += addNewEnemyAfter;
             }
         }
-        else if (ran == 4)
+        else if (firstRoll == 4)
         {
             for (int i = 1; i <= 2; i++)
             {
@@ -202,8 +202,8 @@ public class EnemyRaceSpawn : MonoBehaviour
                 startingPoint += addNewEnemyAfter;
             }
         }
-        int newRan = UnityEngine.Random.Range(RandomLowNumber, RandomHighNumber);
-        if (newRan == 1)
+        int secondRoll = UnityEngine.Random.Range(RandomLowNumber, RandomHighNumber);
+        if (secondRoll == 1)
         {
             GameObject go;
             int j = UnityEngine.Random.Range(lowestboxNumber, highestBoxNumber);
@@ -228,7 +228,7 @@ public class EnemyRaceSpawn : MonoBehaviour
             startingPoint += addNewEnemyAfter;
 
         }
-        else if (newRan == 3)
+        else if (secondRoll == 3)
         {
             GameObject go;
             int j = UnityEngine.Random.Range(lowestboxNumber, highestBoxNumber);
@@ -252,7 +252,7 @@ public class EnemyRaceSpawn : MonoBehaviour
             }
             startingPoint += addNewEnemyAfter;
         }
-        else if (newRan == 5)
+        else if (secondRoll == 5)
         {
             GameObject go;
             int j = UnityEngine.Random.Range(lowestboxNumber,highestBoxNumber);
@@ -276,7 +276,7 @@ public class EnemyRaceSpawn : MonoBehaviour
             }
             startingPoint += addNewEnemyAfter;
         }
-        else if (newRan == 2 && ran != 2)
+        else if (secondRoll == 2 && firstRoll != 2)
         {
             for (int i = 1; i <= 2; i++)
             {
@@ -303,7 +303,7 @@ public class EnemyRaceSpawn : MonoBehaviour
                 startingPoint += addNewEnemyAfter;
             }
         }
-        else if (newRan == 4 && ran != 4)
+        else if (secondRoll == 4 && firstRoll != 4)
         {
             for (int i = 1; i <= 2; i++)
             {
@@ -330,8 +330,8 @@ public class EnemyRaceSpawn : MonoBehaviour
                 startingPoint += addNewEnemyAfter;
             }
         }
-        int newRan1 = UnityEngine.Random.Range(RandomLowNumber, RandomHighNumber);
-        if (newRan1 == 1)
+        int thirdRoll = UnityEngine.Random.Range(RandomLowNumber, RandomHighNumber);
+        if (thirdRoll == 1)
         {
             GameObject go;
             int j = UnityEngine.Random.Range(lowestboxNumber,highestBoxNumber);
@@ -356,7 +356,7 @@ public class EnemyRaceSpawn : MonoBehaviour
             startingPoint += addNewEnemyAfter;
 
         }
-        else if (newRan1 == 3)
+        else if (thirdRoll == 3)
         {
             GameObject go;
             int j = UnityEngine.Random.Range(lowestboxNumber, highestBoxNumber);
@@ -380,7 +380,7 @@ public class EnemyRaceSpawn : MonoBehaviour
             }
             startingPoint += addNewEnemyAfter;
         }
-        else if (newRan1 == 5)
+        else if (thirdRoll == 5)
         {
             GameObject go;
             int j = UnityEngine.Random.Range(lowestboxNumber, highestBoxNumber);
@@ -404,7 +404,7 @@ public class EnemyRaceSpawn : MonoBehaviour
             }
             startingPoint += addNewEnemyAfter;
         }
-        else if(newRan1 == 2 && ran != 2 && newRan != 2)
+        else if(thirdRoll == 2 && firstRoll != 2 && secondRoll != 2)
         {
             for (int i = 1; i <= 2; i++)
             {
@@ -431,7 +431,7 @@ public class EnemyRaceSpawn : MonoBehaviour
                 startingPoint += addNewEnemyAfter;
             }
         }
-        else if (newRan1 == 4 && ran != 4 && newRan != 4)
+        else if (thirdRoll == 4 && firstRoll != 4 && secondRoll != 4)
         {
             for (int i = 1; i <= 2; i++)
             {
@@ -458,7 +458,7 @@ public class EnemyRaceSpawn : MonoBehaviour
                 startingPoint += addNewEnemyAfter;
             }
         }
-        nextSpawnZ += add;
+        nextSpawnZ += spawnInterval;
     }
 
     void Competetor()
